@@ -8,6 +8,7 @@
 using Microsoft.Xna.Framework.Input;
 using System.Linq;
 using System.Xml.Serialization;
+using Bismuth.Framework.Extensions;
 
 namespace Bismuth.Framework.Input
 {
@@ -112,7 +113,7 @@ namespace Bismuth.Framework.Input
                 return true;
             }
 
-            if (Mouse != null && Mouse.Any(m => inputState.MouseState.IsButtonPressed(m)))
+            if (Mouse != null && Mouse.Any(m => inputState.MouseState.IsButtonDown(m)))
             {
                 return true;
             }

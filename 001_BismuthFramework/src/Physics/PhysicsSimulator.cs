@@ -187,7 +187,7 @@ namespace Bismuth.Framework.Physics
 
                 switch (link.Influence)
                 { 
-                    case InfluenceMode.Both:
+                    case InfluenceMode.TwoWay:
                         link.A.Position += link.A.InverseMass * delta * diff;
                         link.B.Position -= link.B.InverseMass * delta * diff;
                         break;

@@ -232,7 +232,7 @@ namespace Bismuth.Framework.Particles
             particle.Rotation += particle.AngularVelocity * dt * 0.001f;
 
             // update color?
-            if (this.ColorMode == ParticleColorMode.OverDuration && this.Colors.Length > 1 && particle.Duration > 0f)
+            if (this.ColorMode == ParticleColorMode.Animated && this.Colors.Length > 1 && particle.Duration > 0f)
             {
                 var c = this.Colors.Length - 1;
 
@@ -279,7 +279,7 @@ namespace Bismuth.Framework.Particles
             position += particle.Position;
             position = new Vector2((int)position.X, (int)position.Y);
 
-            if (this.AnimationMode == ParticleAnimationMode.Basic)
+            if (this.AnimationMode == ParticleAnimationMode.Animated)
             {
                 this.Animation.FrameIndex = (int)(particle.Timer * this.Animation.FrameTimeSpan) % this.Animation.Frames.Length;
             }
