@@ -2,7 +2,7 @@ using Bismuth.Framework;
 using Bismuth.Framework.Assets;
 using Bismuth.Framework.Audio;
 using Bismuth.Framework.Particles;
-using Bismuth.Framework.Xml;
+using Bismuth.Framework.Helpers;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;

@@ -19,7 +19,7 @@ namespace Tropicalypse.Actors
 
         public void Load(IVisual visual, World world)
         {
-            BraidHook = visual.FindVisual("Braid");
+            BraidHook = VisualTreeHelper.FindVisual(visual, "Braid");
             BraidBody = new Body();
             BraidBody.Position = BraidBody.PreviousPosition = BraidHook.WorldPosition;
 
@@ -46,12 +46,12 @@ namespace Tropicalypse.Actors
 
                 if (i == 0)
                 {
-                    link.Influence = InfluenceMode.Source;
+                    link.Influence = InfluenceMode.OneWayToB;
                 }
 
                 if (i == BraidHook.Children.Count - 1)
                 {
-                    link.Influence = InfluenceMode.Source;
+                    link.Influence = InfluenceMode.OneWayToB;
                 }
 
                 world.PhysicsSimulator.Add(link);

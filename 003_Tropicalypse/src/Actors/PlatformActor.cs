@@ -1,9 +1,7 @@
-using Bismuth.Content;
 using Bismuth.Framework;
 using Bismuth.Framework.Environment;
 using Bismuth.Framework.Input;
 using Bismuth.Framework.Platformer;
-using Bismuth.Framework.Serialization;
 using Bismuth.Framework.Visuals;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;

@@ -205,7 +205,7 @@ namespace Tropicalypse.Actors
                 Game.SoundManager.GetCue("Death").Play();
             }
 
-            if (IsKilled && DieStoryboard[s].State == Bismuth.Framework.Sprites.AnimationState.Stop)
+            if (IsKilled && DieStoryboard[s].State == Bismuth.Framework.Sprites.AnimationState.Finished)
             {
                 World.Remove(this);
             }

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Bismuth.Content;
 using Bismuth.Framework;
-using Bismuth.Framework.Cameras;
 using Bismuth.Framework.Content;
 using Bismuth.Framework.Environment;
 using Bismuth.Framework.Particles;
@@ -155,7 +153,7 @@ namespace Tropicalypse.Scenes
                 null, null,
                 Camera.WorldTransform * Game.ResolutionManager.TransformMatrix);
 
-            Map.Draw(Game.SpriteBatch);
+            DrawableVisualTreeHelper.Draw(Map, Game.SpriteBatch);
 
             foreach (Actor actor in World.Actors)
             {
@@ -173,7 +171,7 @@ namespace Tropicalypse.Scenes
 
                 if (platformActor != null && platformActor.Visual != null)
                 {
-                    platformActor.Visual.Draw(Game.SpriteBatch);
+                    DrawableVisualTreeHelper.Draw(platformActor.Visual, Game.SpriteBatch);
                 }
             }
 
@@ -221,7 +219,7 @@ namespace Tropicalypse.Scenes
             Game.SpriteBatch.End();
 
             Game.PrimitiveBatch.TransformMatrix = Game.ResolutionManager.TransformMatrix;
-            Game.PrimitiveBatch.RenderMode = PrimitiveBatchRenderMode.World;
+            Game.PrimitiveBatch.RenderMode = PrimitiveBatchRenderMode.SoftEdges;
             Game.PrimitiveBatch.Apply();
         }
 
