@@ -1,4 +1,5 @@
 using System.Linq;
+using Bismuth.Framework.Platformer;
 using Bismuth.Framework.Visuals;
 using Microsoft.Xna.Framework;
 using Xunit;
@@ -67,6 +68,29 @@ namespace Tropicalypse.Tests.Framework
             Assert.Equal(50f, bounds.Min.Y, 3);
             Assert.Equal(50f, bounds.Max.X, 3);
             Assert.Equal(60f, bounds.Max.Y, 3);
+        }
+
+        [Fact]
+        public void AnAttachedVisualKeepsItsPlaceAndThenMovesWithThePart()
+        {
+            var zombie = new Visual { Position = new Vector2(100, 50), Scale = 0.5f, FlipH = true };
+            var part = new Visual { Position = new Vector2(20, -40), Rotation = 0.3f };
+            var zone = new CollisionVisual();
+            zombie.Children.Add(part);
+            part.Children.Add(zone);
+            var arrow = new Visual { Position = new Vector2(80, 40), Rotation = 0.7f };
+
+            zone.AttachVisual(arrow);
+
+            Assert.Same(zone, arrow.Parent);
+            Assert.Equal(80f, arrow.WorldPosition.X, 3);
+            Assert.Equal(40f, arrow.WorldPosition.Y, 3);
+            Assert.Equal(0.7f, arrow.WorldRotation, 4);
+            Assert.Equal(1f, arrow.WorldScale, 4);
+            Assert.False(arrow.WorldFlipH);
+
+            zombie.Position += new Vector2(10, 0);
+            Assert.Equal(90f, arrow.WorldPosition.X, 3);
         }
     }
 }
