@@ -15,12 +15,23 @@ namespace Bismuth.Framework
 
         private readonly GraphicsDevice _graphicsDevice;
         private readonly BasicEffect _effect;
+        private readonly RasterizerState[] _rasterizerStates = new RasterizerState[3];
 
         public PrimitiveBatch(GraphicsDevice graphicsDevice)
         {
             _graphicsDevice = graphicsDevice;
             _effect = new BasicEffect(graphicsDevice) { VertexColorEnabled = true };
             TransformMatrix = Matrix.Identity;
+
+            foreach (PrimitiveBatchRenderMode mode in Enum.GetValues(typeof(PrimitiveBatchRenderMode)))
+            {
+                _rasterizerStates[(int)mode] = new RasterizerState
+                {
+                    CullMode = CullMode.None,
+                    FillMode = mode == PrimitiveBatchRenderMode.WireFrame ? FillMode.WireFrame : FillMode.Solid,
+                    MultiSampleAntiAlias = mode == PrimitiveBatchRenderMode.SoftEdges
+                };
+            }
         }
 
         public Matrix TransformMatrix { get; set; }
@@ -36,12 +47,7 @@ namespace Bismuth.Framework
 
             _graphicsDevice.BlendState = BlendState.AlphaBlend;
             _graphicsDevice.DepthStencilState = DepthStencilState.None;
-            _graphicsDevice.RasterizerState = new RasterizerState
-            {
-                CullMode = CullMode.None,
-                FillMode = RenderMode == PrimitiveBatchRenderMode.WireFrame ? FillMode.WireFrame : FillMode.Solid,
-                MultiSampleAntiAlias = RenderMode == PrimitiveBatchRenderMode.SoftEdges
-            };
+            _graphicsDevice.RasterizerState = _rasterizerStates[(int)RenderMode];
 
             _effect.CurrentTechnique.Passes[0].Apply();
         }

@@ -21,11 +21,6 @@ namespace Bismuth.Framework.Content
             _content = content;
         }
 
-        public Microsoft.Xna.Framework.Content.ContentManager Content
-        {
-            get { return _content; }
-        }
-
         public T Load<T>(string assetName)
         {
             return Load<T>(assetName, false);
