@@ -132,7 +132,7 @@ namespace Tropicalypse.Tests.Game
                 // One Update a frame, whatever the time since the last one.
                 game.IsFixedTimeStep = false;
                 var jump = game.PlayerInputs[0].Jump;
-                InputState.Update(new InputState(new KeyboardState(Keys.Space), default(GamePadState), default(GamePadState), default(GamePadState), default(GamePadState), default(MouseState)));
+                InputState.Update(Framework.InputTests.Pressing(Keys.Space));
                 Assert.True(jump.IsPressedOnce);
 
                 game.RunOneFrame();

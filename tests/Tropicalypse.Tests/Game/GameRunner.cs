@@ -70,7 +70,7 @@ namespace Tropicalypse.Tests.Game
         public static void Step(MainGame game, params Keys[] keys)
         {
             FrameworkDispatcher.Update();
-            InputState.Update(new InputState(new KeyboardState(keys), default(GamePadState), default(GamePadState), default(GamePadState), default(GamePadState), default(MouseState)));
+            InputState.Update(Framework.InputTests.Pressing(keys));
             game.SceneManager.Update(new GameTime(TimeSpan.Zero, Frame));
         }
 
