@@ -91,8 +91,8 @@ namespace Bismuth.Framework
                     inner = radius;
                 else if (brush.BorderAlignment == BorderAlignment.Center)
                     inner = radius - brush.BorderThickness * 0.5f;
-                inner = Math.Max(0, inner);
                 float outer = inner + brush.BorderThickness;
+                inner = Math.Max(0, inner);
 
                 var ring = new VertexPositionColor[CircleSegments * 6];
                 for (int i = 0; i < CircleSegments; i++)

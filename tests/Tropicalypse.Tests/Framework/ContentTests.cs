@@ -95,7 +95,11 @@ namespace Tropicalypse.Tests.Framework
                     target.GetData(pixels);
                 }
 
-                Assert.Equal(Color.Red, pixels[100 * 400 + 300 + 8]);
+                // Each body is a red disc of radius 8 around its position, no bigger.
+                Assert.Equal(Color.Red, pixels[100 * 400 + 300 + 7]);
+                Assert.Equal(Color.Red, pixels[(100 - 7) * 400 + 300]);
+                Assert.Equal(Color.Black, pixels[100 * 400 + 300 + 10]);
+                Assert.Equal(Color.Black, pixels[(100 - 10) * 400 + 300]);
                 Assert.Equal(Color.Turquoise, pixels[100 * 400 + 200]);
                 Assert.Equal(Color.Black, pixels[150 * 400 + 200]);
             });
