@@ -83,6 +83,7 @@ namespace Tropicalypse
 
 		protected override void Update(GameTime gameTime)
 		{
+			SoundManager.Update();
 			base.Update(gameTime);
 		}
 

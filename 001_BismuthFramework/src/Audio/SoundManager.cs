@@ -1,6 +1,6 @@
 /*
  * Plays the game's XACT sounds: it loads the audio engine settings, the wave bank and the sound
- * bank and hands out their cues by name.
+ * bank and hands out their cues by name. The game updates it once a frame.
  */
 using Microsoft.Xna.Framework.Audio;
 
@@ -22,6 +22,11 @@ namespace Bismuth.Framework.Audio
         public Cue GetCue(string name)
         {
             return _soundBank.GetCue(name);
+        }
+
+        public void Update()
+        {
+            _audioEngine.Update();
         }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Diagnostics;
 using Bismuth.Framework;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
@@ -60,6 +62,21 @@ namespace Tropicalypse.Tests.Game
                 Assert.Equal(2200f, second.Position.X);
                 Assert.InRange(second.Position.Y, 700f, 720f);
                 Assert.DoesNotContain(first, game.BattleScene.World.Actors);
+            });
+        }
+
+        [Fact]
+        public void APlayedSoundStopsOnceItsWaveHasRun()
+        {
+            Run(game =>
+            {
+                var shoot = game.SoundManager.GetCue("Shoot");
+                shoot.Play();
+                var watch = Stopwatch.StartNew();
+                while (!shoot.IsStopped && watch.Elapsed < TimeSpan.FromSeconds(3))
+                    game.RunOneFrame();
+
+                Assert.True(shoot.IsStopped);
             });
         }
 
