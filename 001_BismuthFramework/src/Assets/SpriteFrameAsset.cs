@@ -25,8 +25,8 @@ namespace Bismuth.Framework.Assets
 
         public object Load(Content.IContentManager contentManager)
         {
-            // The frame is built with no texture, so the SpriteFrame Draw overloads that check
-            // Texture draw nothing until a texture is set. The struct is returned boxed as object.
+            // The frame is built with no texture, so the SpriteFrame Draw overloads draw nothing
+            // until a texture is set. The struct is returned boxed as object.
             return new SpriteFrame() { Rectangle = Rectangle, Origin = Origin, Rotation = Rotation, SpriteEffects = SpriteEffects };
         }
     }

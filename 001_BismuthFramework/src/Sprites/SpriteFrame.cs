@@ -1,8 +1,7 @@
 /*
  * Holds one sprite frame, a texture region with its own origin, rotation and flip effects, and
  * draws it through a SpriteBatch by combining the frame's values with the caller's. Assets build
- * frames without a texture, and the two overloads that take an origin draw nothing while Texture
- * is null.
+ * frames without a texture, and every overload draws nothing while Texture is null.
  */
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -38,6 +37,8 @@ namespace Bismuth.Framework.Sprites
         {
             // Draws at scale 1 with the frame's own rotation and origin and with
             // SpriteEffects.None, so the stored SpriteEffects are not applied by this overload.
+            if (Texture == null)
+                return;
             spriteBatch.Draw(Texture, position, Rectangle, color, Rotation, Origin, 1, SpriteEffects.None, 0);
         }
 

@@ -1,4 +1,5 @@
 using System;
+using Bismuth.Framework.Assets;
 using Bismuth.Framework.Physics;
 using Bismuth.Framework.Sprites;
 using Bismuth.Framework.Storyboarding;
@@ -44,6 +45,11 @@ namespace Tropicalypse.Tests.Framework
                 sheet.AddNameForIndex("Quiver", 0);
                 Assert.Equal(sheet[0].Rectangle, sheet["Quiver"].Rectangle);
                 Assert.Same(sheet.Texture, frame.Texture);
+                // A frame that an asset builds without a texture draws nothing.
+                var blank = (SpriteFrame)new SpriteFrameAsset { Rectangle = frame.Rectangle }.Load(content);
+                game.SpriteBatch.Begin();
+                blank.Draw(game.SpriteBatch, Vector2.Zero, Color.White);
+                game.SpriteBatch.End();
 
                 var arrow = content.Load<IVisual>("Visuals/Arrow", true);
                 Assert.NotSame(arrow, content.Load<IVisual>("Visuals/Arrow", true));
