@@ -71,7 +71,7 @@ namespace Bismuth.Framework.Particles
 
         public void Update(GameTime gameTime)
         {
-            if (this.IsActive)
+            if (this.IsActive && this.SpawnRate > 0)
             {
                 float dt = (float)gameTime.ElapsedGameTime.TotalMilliseconds;
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading.Tasks;
 using Bismuth.Framework;
 using Bismuth.Framework.Assets;
 using Bismuth.Framework.Helpers;
@@ -69,6 +70,10 @@ namespace Tropicalypse.Tests.Framework
             emitter.IsActive = true;
             emitter.Update(Step(35));
             Assert.Equal(9, multi.ParticleCount);
+
+            // An active emitter left at the default rate of zero spawns nothing by itself.
+            var unset = new ParticleEmitter { ParticleEffect = Effect(0, 1000), IsActive = true };
+            Assert.True(Task.Run(() => unset.Update(Step(35))).Wait(TimeSpan.FromSeconds(5)));
         }
 
         [Fact]
