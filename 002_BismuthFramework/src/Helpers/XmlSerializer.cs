@@ -34,12 +34,11 @@ namespace Bismuth.Framework.Helpers
         public T Load(string fileName, FileMode fileMode, T defaultValue)
         {
             T value;
-            FileStream stream = new FileStream(fileName, fileMode, FileAccess.Read);
+            using FileStream stream = new FileStream(fileName, fileMode, FileAccess.Read);
             if (stream.Length == 0)
                 value = defaultValue;
             else
                 value = (T)Deserialize(stream);
-            stream.Close();
             return value;
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Bismuth.Framework;
 using Bismuth.Framework.Helpers;
 using Bismuth.Framework.Platformer;
@@ -90,7 +91,7 @@ namespace Tropicalypse.Actors
                 string[] name = collisionVisual.Name.Split('_');
                 if (name.Length > 1)
                 {
-                    collisionVisual.HitValue = float.Parse(name[1]);
+                    collisionVisual.HitValue = float.Parse(name[1], CultureInfo.InvariantCulture);
                 }
             }
         }
