@@ -55,7 +55,7 @@ namespace Tropicalypse.Tests.Framework
         }
 
         [Fact]
-        public void EmitterSpawnsAtItsRateWhileActiveAndMultiEffectsShareThePool()
+        public async Task EmitterSpawnsAtItsRateWhileActiveAndMultiEffectsShareThePool()
         {
             var multi = new MultiParticleEffect();
             multi.ParticleEffects.Add(Effect(1, 1000, Color.White));
@@ -73,7 +73,8 @@ namespace Tropicalypse.Tests.Framework
 
             // An active emitter left at the default rate of zero spawns nothing by itself.
             var unset = new ParticleEmitter { ParticleEffect = Effect(0, 1000), IsActive = true };
-            Assert.True(Task.Run(() => unset.Update(Step(35))).Wait(TimeSpan.FromSeconds(5)));
+            var update = Task.Run(() => unset.Update(Step(35)));
+            Assert.Same(update, await Task.WhenAny(update, Task.Delay(TimeSpan.FromSeconds(5))));
         }
 
         [Fact]
