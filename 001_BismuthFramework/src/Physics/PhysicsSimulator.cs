@@ -97,7 +97,8 @@ namespace Bismuth.Framework.Physics
         public void Update(GameTime gameTime)
         {
             // Elapsed time is in milliseconds while velocities are per second, hence the 0.001 and
-            // 1000 factors below.
+            // 1000 factors below. Forces and gravity are gains per millisecond: the battle's
+            // gravity of 1.8 adds 1800 units per second each second.
             float delta = (float)gameTime.ElapsedGameTime.TotalMilliseconds;
             float deltaInv = 1.0f / delta;
 
