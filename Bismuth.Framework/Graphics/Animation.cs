@@ -96,8 +96,8 @@ namespace Bismuth.Framework.Graphics
         {
             if (State == AnimationState.Playing)
             {
-                var elapsedSeconds = (float)gameTime.ElapsedGameTime.TotalMilliseconds;
-                FrameTime += elapsedSeconds * FrameTimeSpan;
+                var elapsedMilliseconds = (float)gameTime.ElapsedGameTime.TotalMilliseconds;
+                FrameTime += elapsedMilliseconds * FrameTimeSpan;
 
                 while (FrameTime > 1)
                 {

@@ -152,29 +152,29 @@ namespace Bismuth.Framework.Particles
             var worldTransform = Matrix.CreateRotationZ(emitter.WorldRotation);
 
             // set up spawn position
-            float radius = RandomHelper.GetFloat(0f, (float)Math.PI * 2.0f);
+            float angle = RandomHelper.GetFloat(0f, MathHelper.TwoPi);
             float spawnRadius = this.SpawnRadius.GetValue();
             var spawnPos = this.SpawnPosition.GetValue();
-            spawnPos.X += (float)Math.Sin(radius) * spawnRadius;
-            spawnPos.Y += -(float)Math.Cos(radius) * spawnRadius;
+            spawnPos.X += (float)Math.Sin(angle) * spawnRadius;
+            spawnPos.Y += -(float)Math.Cos(angle) * spawnRadius;
 
             // set up initial velocity
             var initialAngle = this.InitialAngle.GetValue();
             var initialVelocity = this.InitialVelocity.GetValue();
-            var initalVelocityV = new Vector2();
+            var initialVelocityVector = new Vector2();
 
             if (this.InitialVelocityType == InitialVelocityType.AwayFromCenter && spawnPos != Vector2.Zero)
             {
-                initalVelocityV = Vector2.Normalize(spawnPos) * initialVelocity;
+                initialVelocityVector = Vector2.Normalize(spawnPos) * initialVelocity;
             }
             else
             {
-                initalVelocityV.X = (float)Math.Sin(initialAngle) * initialVelocity;
-                initalVelocityV.Y = -(float)Math.Cos(initialAngle) * initialVelocity;
+                initialVelocityVector.X = (float)Math.Sin(initialAngle) * initialVelocity;
+                initialVelocityVector.Y = -(float)Math.Cos(initialAngle) * initialVelocity;
             }
 
             particle.Position = emitter.WorldPosition + Vector2.Transform(spawnPos, worldTransform);
-            particle.Velocity = emitter.WorldVelocity + Vector2.Transform(initalVelocityV, worldTransform);
+            particle.Velocity = emitter.WorldVelocity + Vector2.Transform(initialVelocityVector, worldTransform);
             particle.Rotation = this.InitialRotation.GetValue();
             particle.AngularVelocity = this.InitialAngularVelocity.GetValue();
             particle.Duration = Duration.GetValue();
@@ -223,8 +223,8 @@ namespace Bismuth.Framework.Particles
 
             if (this.Damping > 0f)
             {
-                particle.Velocity.X *= (float)Math.Pow((double)this.Damping, dt);
-                particle.Velocity.Y *= (float)Math.Pow((double)this.Damping, dt);
+                particle.Velocity.X *= (float)Math.Pow(this.Damping, dt);
+                particle.Velocity.Y *= (float)Math.Pow(this.Damping, dt);
             }
 
             particle.Velocity += this.Gravity * dt;

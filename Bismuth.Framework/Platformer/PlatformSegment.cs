@@ -9,8 +9,8 @@ namespace Bismuth.Framework.Platformer
 {
     public class PlatformSegment
     {
-        private readonly float _sloop;
-        private readonly float _intercect;
+        private readonly float _slope;
+        private readonly float _intercept;
 
         public Vector2 PointA;
         public Vector2 PointB;
@@ -22,8 +22,8 @@ namespace Bismuth.Framework.Platformer
 
             // Equal X coordinates divide by zero in float arithmetic, which yields an infinite or
             // NaN slope rather than an exception.
-            _sloop = (pointB.Y - pointA.Y) / (pointB.X - pointA.X);
-            _intercect = pointA.Y - (_sloop * pointA.X);
+            _slope = (pointB.Y - pointA.Y) / (pointB.X - pointA.X);
+            _intercept = pointA.Y - (_slope * pointA.X);
         }
 
         /// <summary>
@@ -31,7 +31,7 @@ namespace Bismuth.Framework.Platformer
         /// </summary>
         public float GetY(float x)
         {
-            return (x * _sloop) + _intercect;
+            return (x * _slope) + _intercept;
         }
 
         public bool IsInside(float x)

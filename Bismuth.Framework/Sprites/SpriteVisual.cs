@@ -56,8 +56,8 @@ namespace Bismuth.Framework.Sprites
 
                 if (frame.Texture != null)
                 {
-                    var worldPos = Vector2.Transform(position, Matrix.Invert(WorldTransform));
-                    var posInRect = worldPos + Origin + frame.Origin;
+                    var localPosition = Vector2.Transform(position, Matrix.Invert(WorldTransform));
+                    var posInRect = localPosition + Origin + frame.Origin;
                     var sourceRect = new BoundingBox2D(Vector2.Zero, new Vector2(frame.Texture.Width, frame.Texture.Height));
                     // Clipping the frame rectangle to the texture keeps the one-texel read inside
                     // the texture.

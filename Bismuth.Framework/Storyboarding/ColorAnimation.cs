@@ -17,13 +17,9 @@ namespace Bismuth.Framework.Storyboarding
 
         public Color To { get; set; }
 
-        /// <summary>
-        /// elapsedFrame is a time compared against Duration, the same way ScaleAnimation uses its
-        /// elapsedTime.
-        /// </summary>
-        protected override void UpdateOverride(float elapsedFrame)
+        protected override void UpdateOverride(float elapsedTime)
         {
-            if (elapsedFrame < Duration)
+            if (elapsedTime < Duration)
             {
                 // Working on Vector4 channels avoids the byte rounding of Color while each channel
                 // is eased.
@@ -31,10 +27,10 @@ namespace Bismuth.Framework.Storyboarding
                 var to = To.ToVector4();
 
                 var val = new Vector4();
-                val.X = EasingFunction.Ease(elapsedFrame, from.X, to.X - from.X, Duration);
-                val.Y = EasingFunction.Ease(elapsedFrame, from.Y, to.Y - from.Y, Duration);
-                val.Z = EasingFunction.Ease(elapsedFrame, from.Z, to.Z - from.Z, Duration);
-                val.W = EasingFunction.Ease(elapsedFrame, from.W, to.W - from.W, Duration);
+                val.X = EasingFunction.Ease(elapsedTime, from.X, to.X - from.X, Duration);
+                val.Y = EasingFunction.Ease(elapsedTime, from.Y, to.Y - from.Y, Duration);
+                val.Z = EasingFunction.Ease(elapsedTime, from.Z, to.Z - from.Z, Duration);
+                val.W = EasingFunction.Ease(elapsedTime, from.W, to.W - from.W, Duration);
 
                 Target.Color = new Color(val);
             }

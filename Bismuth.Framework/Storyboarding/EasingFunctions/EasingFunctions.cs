@@ -47,26 +47,26 @@ namespace Bismuth.Framework.Storyboarding.EasingFunctions
                 bounciness = 1.001f;
             }
 
-            var expy = (float)Math.Pow(bounciness, bounces);
-            var bouncy = 1 - bounciness;
+            var power = (float)Math.Pow(bounciness, bounces);
+            var oneMinusBounciness = 1 - bounciness;
             // total is the summed width of all bounces, the geometric series of widths plus half
-            // of the last one. With 3 bounces and bounciness 2: expy = 8, bouncy = -1, total = 7 +
-            // 4 = 11.
-            var total = ((1 - expy) / bouncy) + (expy * 0.5f);
+            // of the last one. With 3 bounces and bounciness 2: power = 8, oneMinusBounciness =
+            // -1, total = 7 + 4 = 11.
+            var total = ((1 - power) / oneMinusBounciness) + (power * 0.5f);
             var time = normalizedTime * total;
             // Index of the bounce that contains the scaled time. At normalizedTime 1 with the
             // numbers above: time = 11, log2(12) ≈ 3.58, floor 3.
-            var squared = (float)Math.Floor(Math.Log((-time * (1f - bounciness)) + 1, bounciness));
-            var start1 = (1 - (float)Math.Pow(bounciness, squared)) / (bouncy * total);
-            var end1 = (1 - (float)Math.Pow(bounciness, squared + 1)) / (bouncy * total);
-            var mid = (start1 + end1) * 0.5f;
-            var func = normalizedTime - mid;
-            var halfWidth = mid - start1;
+            var bounce = (float)Math.Floor(Math.Log((-time * (1f - bounciness)) + 1, bounciness));
+            var bounceStart = (1 - (float)Math.Pow(bounciness, bounce)) / (oneMinusBounciness * total);
+            var bounceEnd = (1 - (float)Math.Pow(bounciness, bounce + 1)) / (oneMinusBounciness * total);
+            var mid = (bounceStart + bounceEnd) * 0.5f;
+            var timeFromMid = normalizedTime - mid;
+            var halfWidth = mid - bounceStart;
 
             // A downward parabola that is zero at both ends of the bounce and peaks at mid with
-            // height (1/bounciness)^(bounces - squared). Continuing the example: start1 = 7/11,
-            // end1 = 15/11, mid = 1 and func = 0, so the result is exactly 1.
-            return -(float)Math.Pow(1f / bounciness, bounces - squared) / (halfWidth * halfWidth) * (func - halfWidth) * (func + halfWidth);
+            // height (1/bounciness)^(bounces - bounce). Continuing the example: bounceStart =
+            // 7/11, bounceEnd = 15/11, mid = 1 and timeFromMid = 0, so the result is exactly 1.
+            return -(float)Math.Pow(1f / bounciness, bounces - bounce) / (halfWidth * halfWidth) * (timeFromMid - halfWidth) * (timeFromMid + halfWidth);
         }
 
         private bool IsOne(float value)
