@@ -28,10 +28,10 @@ namespace Tropicalypse
 
 		public void Update(GameTime gameTime)
 		{
-			var halfWidth = _resolutionManager.GetVirtualViewport().Width;
+			var width = _resolutionManager.GetVirtualViewport().Width;
 
-			_position -= (_position + halfWidth * 0.5f - _player.Body.Position.X) * Factor;
-			_position = MathHelper.Clamp(_position, 0f, 4400 - halfWidth);
+			_position -= (_position + width * 0.5f - _player.Body.Position.X) * Factor;
+			_position = MathHelper.Clamp(_position, 0f, 4400 - width);
 
 			WorldTransform = Matrix.CreateTranslation(-_position, 0.0f, 0.0f);
 		}

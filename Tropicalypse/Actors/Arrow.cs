@@ -38,7 +38,7 @@ namespace Tropicalypse.Actors
         public ParticleEmitter BloodParticleEmitter;
         public ParticleEmitter BloodSplatterParticleEmitter;
         private SpriteFrame[] ArrowHit = new SpriteFrame[4];
-        private float _fateOut = 1.0f;
+        private float _fadeOut = 1.0f;
         private float _regenTime;
         private bool _hitArrowSet = false;
         
@@ -61,8 +61,8 @@ namespace Tropicalypse.Actors
                 ArrowHit[i] = Game.ContentManager.Load<SpriteFrame>("SpriteSheets/Girl", "ArrowHit" + i );
             }
 
-            BloodParticleEmitter.ParticleEffect = ( IParticleEffect ) Game.BattleScene.ParticleEffects.BloodSpring;
-            BloodSplatterParticleEmitter.ParticleEffect = ( IParticleEffect ) Game.BattleScene.ParticleEffects.BloodSplatter;
+            BloodParticleEmitter.ParticleEffect = Game.BattleScene.ParticleEffects.BloodSpring;
+            BloodSplatterParticleEmitter.ParticleEffect = Game.BattleScene.ParticleEffects.BloodSplatter;
         }
 
         public override void Update( GameTime gameTime )
@@ -77,15 +77,15 @@ namespace Tropicalypse.Actors
                     ( ( SpriteVisual ) Visual ).Sprite = ArrowHit[RandomHelper.GetInt(0, 4)];
                     _hitArrowSet = true;
                 }
-                if ( _fateOut > 0 )
-                    _fateOut -= ( elapsed * 0.0005f );
+                if ( _fadeOut > 0 )
+                    _fadeOut -= ( elapsed * 0.0005f );
                 
-                if ( _fateOut <= 0 )
+                if ( _fadeOut <= 0 )
                 {
-                    _fateOut = 0;
+                    _fadeOut = 0;
                     World.Remove(this);
                 }
-                Visual.Opacity = _fateOut;
+                Visual.Opacity = _fadeOut;
                 Body.Velocity = Vector2.Zero;
             }
             else
@@ -130,9 +130,9 @@ namespace Tropicalypse.Actors
 
                                 ( ( SpriteVisual ) Visual).Sprite = ArrowHit[RandomHelper.GetInt(0, 4)];
 
-                                int eden = RandomHelper.GetInt(0, 20);
+                                int headOffRoll = RandomHelper.GetInt(0, 20);
 
-                                if ( z.Health <= 0 && eden == 0 && cv.Parent.Name == "Head" )
+                                if ( z.Health <= 0 && headOffRoll == 0 && cv.Parent.Name == "Head" )
                                 {
                                     IVisual branch = VisualTreeHelper.FindVisual(z.Visual, "Head");
                                     if ( branch == null ) break;
@@ -144,9 +144,9 @@ namespace Tropicalypse.Actors
                                     branch.Parent.Children.Remove(branch);
                                     branch.Scale = z.Visual.Scale;
                                     branch.FlipH = z.Visual.FlipH;
-                                    foreach ( IVisual branchhehe in branch.Children )
+                                    foreach ( IVisual child in branch.Children )
                                     {
-                                        branchhehe.Position += branch.Origin;
+                                        child.Position += branch.Origin;
                                     }
                                     branch.Origin = Vector2.Zero;
                                     head.Visual = branch;

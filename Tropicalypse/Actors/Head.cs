@@ -18,7 +18,7 @@ namespace Tropicalypse.Actors
 		{
 
 			var elapsed = (float)gameTime.ElapsedGameTime.TotalMilliseconds;
-			fadeCounter -= elapsed *= 0.001f;
+			fadeCounter -= elapsed * 0.001f;
 
 			var lastVelocity = Body.Velocity;
 

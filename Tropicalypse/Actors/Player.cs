@@ -54,7 +54,7 @@ namespace Tropicalypse.Actors
 			BloodParticleEmitter.Emit();
 			BloodParticleEmitter.Emit();
 
-			var h = Health;
+			var previousHealth = Health;
 			if (!IsKilled)
 				Health--;
 
@@ -63,12 +63,12 @@ namespace Tropicalypse.Actors
 				IsKilled = true;
 			}
 
-			if (h > 70 && Health <= 70)
+			if (previousHealth > 70 && Health <= 70)
 			{
 				ReplaceTexture(Visual, Texture[1]);
 			}
 
-			if (h > 30 && Health <= 30)
+			if (previousHealth > 30 && Health <= 30)
 			{
 				ReplaceTexture(Visual, Texture[2]);
 			}

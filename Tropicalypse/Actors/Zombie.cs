@@ -28,7 +28,7 @@ namespace Tropicalypse.Actors
         public List<CollisionVisual> CollisionVisuals = new List<CollisionVisual>();
         public List<Arrow> HitArrows = new List<Arrow>();
 
-        public int s = -1;
+        public int DieStoryboardIndex = -1;
 
         public float Health
         {
@@ -157,7 +157,7 @@ namespace Tropicalypse.Actors
 
             if (IsKilled)
             {
-                DieStoryboard[s].Update(gameTime);
+                DieStoryboard[DieStoryboardIndex].Update(gameTime);
                 Body.Velocity.X = 0f;
             }
             else if (!reach)
@@ -197,16 +197,16 @@ namespace Tropicalypse.Actors
                 arrow.UpdateBloodSplatter(gameTime);
             }
 
-            if (Health <= 0 && s < 0)
+            if (Health <= 0 && DieStoryboardIndex < 0)
             {
-                s = r.Next (DieStoryboard.Length);
+                DieStoryboardIndex = r.Next (DieStoryboard.Length);
                 Game.BattleScene.Player.Score++;
                 IsKilled = true;
-                DieStoryboard[s].Play();
+                DieStoryboard[DieStoryboardIndex].Play();
                 Game.SoundManager.GetCue("Death").Play();
             }
 
-            if (IsKilled && DieStoryboard[s].State == Bismuth.Framework.Sprites.AnimationState.Finished)
+            if (IsKilled && DieStoryboard[DieStoryboardIndex].State == Bismuth.Framework.Sprites.AnimationState.Finished)
             {
                 World.Remove(this);
             }

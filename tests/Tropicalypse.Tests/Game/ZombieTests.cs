@@ -126,7 +126,7 @@ namespace Tropicalypse.Tests.Game
 
                 Assert.True(zombie.IsKilled);
                 Assert.Equal(1, player.Score);
-                Assert.Equal(AnimationState.Playing, zombie.DieStoryboard[zombie.s].State);
+                Assert.Equal(AnimationState.Playing, zombie.DieStoryboard[zombie.DieStoryboardIndex].State);
                 Step(game);
                 Assert.Equal(0f, zombie.Body.Velocity.X);
 
