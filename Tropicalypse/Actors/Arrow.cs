@@ -16,6 +16,7 @@ using Bismuth.Framework.Sprites;
 using Bismuth.Framework.Visuals;
 using Bismuth.Framework.Helpers;
 using Microsoft.Xna.Framework.Media;
+using Tropicalypse.Audio;
 
 namespace Tropicalypse.Actors
 {
@@ -117,7 +118,7 @@ namespace Tropicalypse.Actors
                             {
                                 Position = p;
                                 Visual.Position = p;
-                                Game.SoundManager.GetCue("Hit").Play();
+                                Game.SoundManager.GetCue(SfxNames.Hit).Play();
 
                                 // hittingy
                                 cv.AttachVisual(Visual);

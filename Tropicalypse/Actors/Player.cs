@@ -11,6 +11,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
+using Tropicalypse.Audio;
 using Tropicalypse.Inputs;
 using Tropicalypse.ParticleEffects;
 
@@ -263,7 +264,7 @@ namespace Tropicalypse.Actors
 
 			if (Input.FireA.IsPressedOnce)
 			{
-				Game.SoundManager.GetCue("Shoot").Play();
+				Game.SoundManager.GetCue(SfxNames.Shoot).Play();
 				ShootStoryboard.Stop();
 				ShootStoryboard.Reset();
 				ShootStoryboard.Play();

@@ -8,6 +8,7 @@ using Bismuth.Framework.Storyboarding;
 using Bismuth.Framework.Visuals;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
+using Tropicalypse.Audio;
 
 namespace Tropicalypse.Actors
 {
@@ -203,7 +204,7 @@ namespace Tropicalypse.Actors
                 Game.BattleScene.Player.Score++;
                 IsKilled = true;
                 DieStoryboard[DieStoryboardIndex].Play();
-                Game.SoundManager.GetCue("Death").Play();
+                Game.SoundManager.GetCue(SfxNames.Death).Play();
             }
 
             if (IsKilled && DieStoryboard[DieStoryboardIndex].State == Bismuth.Framework.Sprites.AnimationState.Finished)

@@ -15,6 +15,7 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Tropicalypse.Actors;
+using Tropicalypse.Audio;
 using Tropicalypse.ParticleEffects;
 
 namespace Tropicalypse.Scenes
@@ -127,7 +128,7 @@ namespace Tropicalypse.Scenes
             if (((MainGame)Game).PlayerInputs.Any(pi => pi.Exit.IsPressedOnce))
             {
                 this.StopMusic();
-                Game.SceneManager.ChangeScene("Menu", new SceneTransitions.FadeSceneTransition((MainGame)Game));
+                Game.SceneManager.ChangeScene(SceneNames.Menu, new SceneTransitions.FadeSceneTransition((MainGame)Game));
                 ((MainGame)Game).MenuSceen.PlayMusic();
             }
 
@@ -249,7 +250,7 @@ namespace Tropicalypse.Scenes
 
         public void PlayMusic()
         {
-            _music = ((MainGame)Game).SoundManager.GetCue("GameSong");
+            _music = ((MainGame)Game).SoundManager.GetCue(MusicNames.GameSong);
             _music.Play();
         }
     }

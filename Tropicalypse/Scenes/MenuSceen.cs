@@ -5,6 +5,7 @@ using Bismuth.Framework.Visuals;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
+using Tropicalypse.Audio;
 using Tropicalypse.SceneTransitions;
 
 namespace Tropicalypse.Scenes
@@ -14,7 +15,6 @@ namespace Tropicalypse.Scenes
 		public IVisual Title { get; set; }
 
 		Cue _music;
-		private MainGame _mainGame;
 
 		public MenuSceen(BismuthGame game)
 			: base(game)
@@ -70,8 +70,7 @@ namespace Tropicalypse.Scenes
 
 		public void PlayMusic()
 		{
-			_mainGame = (MainGame)Game;
-			_music = _mainGame.SoundManager.GetCue("TitleSong");
+			_music = ((MainGame)Game).SoundManager.GetCue(MusicNames.TitleSong);
 			_music.Play();
 		}
 
