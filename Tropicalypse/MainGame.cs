@@ -45,7 +45,7 @@ namespace Tropicalypse
 			base.Initialize();
 
 			var xmlSerializer = new XmlSerializer<DisplaySettings>();
-			var settings = xmlSerializer.Load(@"Content//Configuration.xml");
+			var settings = xmlSerializer.Load("Content/Configuration.xml");
 			ResolutionManager.SetDisplayResolution(settings.Width, settings.Height, settings.IsFullScreen);
 			ResolutionManager.SetVirtualResolution(1920, 1080);
 			ResolutionManager.ApplyChanges();
@@ -58,12 +58,12 @@ namespace Tropicalypse
 			Pool = new Pool<Particle>();
 
 			var xmlSerializer = new XmlSerializer<PlayerInput[]>();
-			PlayerInputs = xmlSerializer.Load(@"Content//Inputs//PlayerInput.xml");
+			PlayerInputs = xmlSerializer.Load("Content/Inputs/PlayerInput.xml");
 
 			SoundManager = new SoundManager(
-				@"Content//Audio//Tropicalypse.xgs",
-				@"Content//Audio//Tropicalypse.xwb",
-				@"Content//Audio//Tropicalypse.xsb");
+				"Content/Audio/Tropicalypse.xgs",
+				"Content/Audio/Tropicalypse.xwb",
+				"Content/Audio/Tropicalypse.xsb");
 
 			SceneManager.AddScene(SceneNames.Menu, MenuSceen = new MenuSceen(this));
 			SceneManager.AddScene(SceneNames.Battle, BattleScene = new BattleScene(this));
